@@ -54,8 +54,8 @@ namespace Com.Sorting.Repository
         /// <returns></returns>
         public List<string> GetSortBatchIds()
         {
-            // Only batches whose linecode equals this line's IdHelper.LineCode are listed.
-            string sql = string.Format("select id from sort_batch where linecode = '{0}' ", SqlSafe(IdHelper.LineCode));
+            // Only batches whose linecode equals this line's SysParam.LineCode are listed.
+            string sql = string.Format("select id from sort_batch where linecode = '{0}' ", SqlSafe(SysParam.LineCode));
             var dataSet = SqlHelperFactory.GetHelper().ExecuteDataSet(sql);
             // Returns null when the helper gives no data set or no table. When the table exists
             // but has no rows, it returns an empty list instead.
