@@ -109,17 +109,20 @@ namespace Com.Sorting.Tests
         [Fact]
         public void ChannelsProductsAndPathsAreWrittenInChunksOfAHundred()
         {
-            Assert.True(_repo.AddChannel(JsonConvert.SerializeObject(Rows<D_Channel>(250))));
-            Assert.True(_repo.AddProduct(JsonConvert.SerializeObject(Rows<D_Product>(250))));
-            Assert.True(_repo.AddPath(JsonConvert.SerializeObject(Rows<D_Path>(250))));
+            var channels = Rows<D_Channel>(250);
+            var products = Rows<D_Product>(250);
+            var paths = Rows<D_Path>(250);
+            Assert.True(_repo.AddChannel(JsonConvert.SerializeObject(channels)));
+            Assert.True(_repo.AddProduct(JsonConvert.SerializeObject(products)));
+            Assert.True(_repo.AddPath(JsonConvert.SerializeObject(paths)));
 
             foreach (var table in new[] { "sort_channel", "sort_product", "sort_path" })
             {
                 Assert.Equal(250, Query("select * from " + table + " where batchid = @value", _batchId).Rows.Count);
             }
-            AssertStored("sort_channel", Rows<D_Channel>(250)[249]);
-            AssertStored("sort_product", Rows<D_Product>(250)[249]);
-            AssertStored("sort_path", Rows<D_Path>(250)[249]);
+            AssertStored("sort_channel", channels[249]);
+            AssertStored("sort_product", products[249]);
+            AssertStored("sort_path", paths[249]);
             // Only batches refuse an empty list.
             Assert.True(_repo.AddChannel("[]"));
         }
