@@ -131,17 +131,18 @@ namespace Com.Sorting.Tests
         public void AddCustNumbersEachRouteInOrderAcrossChunks()
         {
             // Route A holds 140 customers, so its numbering crosses the 100-row chunk boundary.
-            var custs = Rows<D_Cust>(210);
+            // The last two customers have no route code and are numbered as a route of their own.
+            var custs = Rows<D_Cust>(212);
             for (var i = 0; i < custs.Count; i++)
             {
-                custs[i].pathCode = i % 3 == 0 ? "B" : "A";
+                custs[i].pathCode = i >= 210 ? null : i % 3 == 0 ? "B" : "A";
                 custs[i].custSequence = (custs.Count - i) * 10;
             }
             Assert.True(_repo.AddCust(JsonConvert.SerializeObject(custs)));
 
             var stored = Query("select id, sortIndex from sort_cust where batchid = @value", _batchId).Rows
                 .Cast<DataRow>().ToDictionary(x => (string)x["id"], x => Convert.ToInt32(x["sortIndex"]));
-            Assert.Equal(210, stored.Count);
+            Assert.Equal(212, stored.Count);
             foreach (var route in custs.GroupBy(x => x.pathCode))
             {
                 var index = 0;

@@ -238,7 +238,7 @@ namespace Com.Sorting.Repository
                     // it. For example, routes A, A, A, B, B give 1, 2, 3, 1, 2. tempPath and sort
                     // are declared outside the chunk loop, so numbering carries across a 100-row
                     // boundary instead of restarting at each chunk.
-                    if (!tempPath.Equals(custI.pathCode))
+                    if (!string.Equals(tempPath, custI.pathCode))
                     {
                         sort = 1;
                         tempPath = custI.pathCode;
