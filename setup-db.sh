@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Installs Debian's mariadb-server where it is missing, starts it on 127.0.0.1, creates the
-# database and the user of the connection strings in 001_ComSortingParam/App.config and loads
+# database and the user of the connection strings in Com.Sorting.Param/App.config and loads
 # the sort_* schema. Running it again keeps the stored rows.
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -16,4 +16,4 @@ CREATE DATABASE IF NOT EXISTS sorting CHARACTER SET utf8mb4;
 CREATE USER IF NOT EXISTS 'sorting'@'127.0.0.1' IDENTIFIED BY 'sorting';
 GRANT ALL PRIVILEGES ON sorting.* TO 'sorting'@'127.0.0.1';
 SQL
-mariadb sorting < 002_ComSortingRepository/sort_schema.sql
+mariadb sorting < Com.Sorting.Repository/sort_schema.sql
