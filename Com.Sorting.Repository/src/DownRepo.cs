@@ -115,12 +115,11 @@ namespace Com.Sorting.Repository
             }
             StringBuilder sb = new StringBuilder();
             var helper = SqlHelperFactory.GetHelper();
-            int excuteNum = 0;
             // Number of 100-row chunks, rounded up. For example, 250 rows give 3 chunks of 100,
             // 100 and 50, and 100 rows give exactly 1.
-            excuteNum = (int)Math.Ceiling((double)channels.Count / size);
-            bool[] result = new bool[excuteNum];
-            for (int i = 0; i < excuteNum; i++)
+            var executeNum = (int)Math.Ceiling((double)channels.Count / size);
+            bool[] result = new bool[executeNum];
+            for (int i = 0; i < executeNum; i++)
             {
                 // Chunk i covers rows i*100 up to i*100+99. Each chunk is sent as one
                 // multi-statement batch.
@@ -172,10 +171,9 @@ namespace Com.Sorting.Repository
             }
             StringBuilder sb = new StringBuilder();
             var helper = SqlHelperFactory.GetHelper();
-            int excuteNum = 0;
-            excuteNum = (int)Math.Ceiling((double)products.Count / size);
-            bool[] result = new bool[excuteNum];
-            for (int i = 0; i < excuteNum; i++)
+            var executeNum = (int)Math.Ceiling((double)products.Count / size);
+            bool[] result = new bool[executeNum];
+            for (int i = 0; i < executeNum; i++)
             {
                 var productArr = products.Skip(i * size).Take(size).ToList();
                 foreach (var product in productArr)
@@ -220,28 +218,27 @@ namespace Com.Sorting.Repository
             }
             StringBuilder sb = new StringBuilder();
             var helper = SqlHelperFactory.GetHelper();
-            int excuteNum = 0;
             string tempPath = string.Empty;
             // Customers must be sorted by route, then by customer order, before numbering, because
             // the per-route counter below only restarts when the route code changes from one row
             // to the next. Unsorted input would restart the count every time a route reappears.
             custs = custs.OrderBy(x => x.pathCode).ThenBy(x => x.custSequence).ToList();
-            excuteNum = (int)Math.Ceiling((double)custs.Count / size);
-            bool[] result = new bool[excuteNum];
+            var executeNum = (int)Math.Ceiling((double)custs.Count / size);
+            bool[] result = new bool[executeNum];
             int sort = 0;
-            for (int i = 0; i < excuteNum; i++)
+            for (int i = 0; i < executeNum; i++)
             {
                 var custArr = custs.Skip(i * size).Take(size).ToList();
-                foreach (var custI in custArr)
+                foreach (var cust in custArr)
                 {
                     // The sort index restarts at 1 for each new route and goes up by one within
                     // it. For example, routes A, A, A, B, B give 1, 2, 3, 1, 2. tempPath and sort
                     // are declared outside the chunk loop, so numbering carries across a 100-row
                     // boundary instead of restarting at each chunk.
-                    if (!string.Equals(tempPath, custI.pathCode))
+                    if (!string.Equals(tempPath, cust.pathCode))
                     {
                         sort = 1;
-                        tempPath = custI.pathCode;
+                        tempPath = cust.pathCode;
                     }
                     else
                     {
@@ -255,9 +252,9 @@ namespace Com.Sorting.Repository
                         manager,phone,address,sortIndex)
                     values
                         ('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}','{11}','{12}','{13}');",
-                        SqlSafe(custI.id, custI.custCode, custI.serialNumber, custI.pathCode, custI.qty, custI.batchId,
-                        custI.custName, custI.custSequence, custI.driver, custI.licenseCode, custI.manager, custI.phone,
-                        custI.address, sort));
+                        SqlSafe(cust.id, cust.custCode, cust.serialNumber, cust.pathCode, cust.qty, cust.batchId,
+                        cust.custName, cust.custSequence, cust.driver, cust.licenseCode, cust.manager, cust.phone,
+                        cust.address, sort));
                 }
                 result[i] = helper.ExecuteNonQuery(sb.ToString()) > 0;
                 sb.Clear();
@@ -278,10 +275,9 @@ namespace Com.Sorting.Repository
             }
             StringBuilder sb = new StringBuilder();
             var helper = SqlHelperFactory.GetHelper();
-            int excuteNum = 0;
-            excuteNum = (int)Math.Ceiling((double)paths.Count / size);
-            bool[] result = new bool[excuteNum];
-            for (int i = 0; i < excuteNum; i++)
+            var executeNum = (int)Math.Ceiling((double)paths.Count / size);
+            bool[] result = new bool[executeNum];
+            for (int i = 0; i < executeNum; i++)
             {
                 var pathArr = paths.Skip(i * size).Take(size).ToList();
                 foreach (var path in pathArr)
@@ -319,10 +315,9 @@ namespace Com.Sorting.Repository
             }
             StringBuilder sb = new StringBuilder();
             var helper = SqlHelperFactory.GetHelper();
-            int excuteNum = 0;
-            excuteNum = (int)Math.Ceiling((double)mas.Count / size);
-            bool[] result = new bool[excuteNum];
-            for (int i = 0; i < excuteNum; i++)
+            var executeNum = (int)Math.Ceiling((double)mas.Count / size);
+            bool[] result = new bool[executeNum];
+            for (int i = 0; i < executeNum; i++)
             {
                 var masArr = mas.Skip(i * size).Take(size).ToList();
                 foreach (var ma in masArr)
@@ -362,10 +357,9 @@ namespace Com.Sorting.Repository
             }
             StringBuilder sb = new StringBuilder();
             var helper = SqlHelperFactory.GetHelper();
-            int excuteNum = 0;
-            excuteNum = (int)Math.Ceiling((double)dets.Count / size);
-            bool[] result = new bool[excuteNum];
-            for (int i = 0; i < excuteNum; i++)
+            var executeNum = (int)Math.Ceiling((double)dets.Count / size);
+            bool[] result = new bool[executeNum];
+            for (int i = 0; i < executeNum; i++)
             {
                 var detArr = dets.Skip(i * size).Take(size).ToList();
                 foreach (var det in detArr)
@@ -396,10 +390,9 @@ namespace Com.Sorting.Repository
             }
             StringBuilder sb = new StringBuilder();
             var helper = SqlHelperFactory.GetHelper();
-            int excuteNum = 0;
-            excuteNum = (int)Math.Ceiling((double)tags.Count / size);
-            bool[] result = new bool[excuteNum];
-            for (int i = 0; i < excuteNum; i++)
+            var executeNum = (int)Math.Ceiling((double)tags.Count / size);
+            bool[] result = new bool[executeNum];
+            for (int i = 0; i < executeNum; i++)
             {
                 var tagArr = tags.Skip(i * size).Take(size).ToList();
                 foreach (var tag in tagArr)
@@ -422,7 +415,7 @@ namespace Com.Sorting.Repository
         /// A JSON null or [] deserializes to null or an empty list, which the private overload
         /// turns into true.
         /// </summary>
-        public bool AddPackageMas(String jsonStr)
+        public bool AddPackageMas(string jsonStr)
         {
             var packageMasInfo =
                 JsonConvert.DeserializeObject<List<D_PackageMas>>(jsonStr);
@@ -451,13 +444,12 @@ namespace Com.Sorting.Repository
             }
             StringBuilder sb = new StringBuilder();
             var helper = SqlHelperFactory.GetHelper();
-            int excuteNum = 0;
-            excuteNum = (int)Math.Ceiling((double)list.Count / size);
-            bool[] result = new bool[excuteNum];
-            for (int i = 0; i < excuteNum; i++)
+            var executeNum = (int)Math.Ceiling((double)list.Count / size);
+            bool[] result = new bool[executeNum];
+            for (int i = 0; i < executeNum; i++)
             {
-                var dBatchArr = list.Skip(i * size).Take(size).ToList();
-                foreach (var dBatch in dBatchArr)
+                var packageMasArr = list.Skip(i * size).Take(size).ToList();
+                foreach (var packageMas in packageMasArr)
                 {
                     // The fourteen columns, the {0} to {13} placeholders and the arguments are
                     // matched by position.
@@ -467,9 +459,9 @@ namespace Com.Sorting.Repository
                     orderDate,lineCode,batchCode,pathName,pathsequence)
                     values
                     ('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}','{11}','{12}','{13}');",
-                        SqlSafe(dBatch.id, dBatch.batchId, dBatch.pathCode, dBatch.packageNo,
-                        dBatch.exportNo, dBatch.qty, dBatch.station, dBatch.mergeFlag, dBatch.finishFlag,
-                        dBatch.orderDate, dBatch.lineCode, dBatch.batchCode, dBatch.pathName, dBatch.pathSequence));
+                        SqlSafe(packageMas.id, packageMas.batchId, packageMas.pathCode, packageMas.packageNo,
+                        packageMas.exportNo, packageMas.qty, packageMas.station, packageMas.mergeFlag, packageMas.finishFlag,
+                        packageMas.orderDate, packageMas.lineCode, packageMas.batchCode, packageMas.pathName, packageMas.pathSequence));
                 }
 
                 result[i] = helper.ExecuteNonQuery(sb.ToString()) > 0;
@@ -490,13 +482,12 @@ namespace Com.Sorting.Repository
 
             StringBuilder sb = new StringBuilder();
             var helper = SqlHelperFactory.GetHelper();
-            int excuteNum = 0;
-            excuteNum = (int)Math.Ceiling((double)list.Count / size);
-            bool[] result = new bool[excuteNum];
-            for (int i = 0; i < excuteNum; i++)
+            var executeNum = (int)Math.Ceiling((double)list.Count / size);
+            bool[] result = new bool[executeNum];
+            for (int i = 0; i < executeNum; i++)
             {
-                var dBatchArr = list.Skip(i * size).Take(size).ToList();
-                foreach (var dBatch in dBatchArr)
+                var packageDetArr = list.Skip(i * size).Take(size).ToList();
+                foreach (var packageDet in packageDetArr)
                 {
                     // The seventeen columns, the {0} to {16} placeholders and the arguments are
                     // matched by position.
@@ -507,11 +498,11 @@ namespace Com.Sorting.Repository
                     channelName,productName)
                     values
                     ('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}','{11}','{12}','{13}','{14}','{15}','{16}');",
-                        SqlSafe(dBatch.id, dBatch.masId, dBatch.serialNo, dBatch.custCode,
-                        dBatch.productCode, dBatch.channelCode, dBatch.sequence, dBatch.layerNo, dBatch.packageStationNo,
-                        dBatch.orderCode, dBatch.qty, dBatch.batchId, dBatch.pickIndex,
-                        dBatch.custName, dBatch.custSequence,
-                        dBatch.channelName, dBatch.productName));
+                        SqlSafe(packageDet.id, packageDet.masId, packageDet.serialNo, packageDet.custCode,
+                        packageDet.productCode, packageDet.channelCode, packageDet.sequence, packageDet.layerNo, packageDet.packageStationNo,
+                        packageDet.orderCode, packageDet.qty, packageDet.batchId, packageDet.pickIndex,
+                        packageDet.custName, packageDet.custSequence,
+                        packageDet.channelName, packageDet.productName));
                 }
 
                 result[i] = helper.ExecuteNonQuery(sb.ToString()) > 0;
